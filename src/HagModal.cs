@@ -58,7 +58,7 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 				__builder2.AddComponentParameter(7, "ReadOnly", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(Context.ReadOnly));
 				__builder2.AddComponentParameter(8, "Description", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Context.Description));
 				// _hagform is only set after the first render. The button handlers and
-				// OnInitializedAsync depend on it.
+				// OnAfterRenderAsync depend on it.
 				__builder2.AddComponentReferenceCapture(9, (__value) => {
 					_hagform = (HagForm<T>)__value;
 				}
@@ -159,11 +159,11 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 		await _resultCancelation.CancelAsync();
 	}
 	
-	protected override async Task OnInitializedAsync()
+	protected override async Task OnAfterRenderAsync(bool firstRender)
 	{
-		await base.OnInitializedAsync();
+		await base.OnAfterRenderAsync(firstRender);
 
-		if (Context?.Data != null)
+		if (firstRender && Context?.Data != null)
 		{
 			_hagform.SetData((T)Context.Data);
 		}
@@ -190,27 +190,18 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 	public T? Result { get; internal set; } = null;
 
 	/// <summary>
-	/// Sleeps in 15-minute steps until a button cancels _resultCancelation. That cancellation
-	/// surfaces as TaskCanceledException, which sets ResultAvailable and ends the loop; a delay
-	/// that simply elapses starts another wait. The source is disposed once the result has been
-	/// read.
+	/// Sleeps in 15-minute steps until a button cancels _resultCancelation or the caller's token is
+	/// cancelled. That cancellation surfaces as TaskCanceledException, which sets ResultAvailable
+	/// and ends the loop; a delay that simply elapses starts another wait. The source is disposed
+	/// once the result has been read.
 	/// </summary>
 	public override async Task<T?> AwaitResult(CancellationToken? cancellationToken = null)
 	{
+		using var waitCancelation = CancellationTokenSource.CreateLinkedTokenSource(_resultCancelation.Token, cancellationToken ?? CancellationToken.None);
 		while (!ResultAvailable)
 			try
 			{
-				if (cancellationToken.HasValue)
-					_ = Task.Run(async () =>
-					{
-						while (!cancellationToken.Value.IsCancellationRequested && !ResultAvailable)
-						{
-							await Task.Delay(TimeSpan.FromMinutes(15), cancellationToken.Value);
-						}
-
-						throw new TaskCanceledException();
-					});
-				await Task.Delay(TimeSpan.FromMinutes(15), _resultCancelation.Token);
+				await Task.Delay(TimeSpan.FromMinutes(15), waitCancelation.Token);
 			}
 			catch (TaskCanceledException)
 			{
