@@ -35,7 +35,9 @@ public class _Imports
 
 public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T : class, new()
 {
-	private ModalLayout _layoutPopUp = default!;
+	// Until render captures the real layout, this unrendered one keeps the classes given to
+	// HeaderClass, BodyClass and FooterClass; the capture hands them on.
+	private ModalLayout _layoutPopUp = new();
 	private HagForm<T> _hagform = default!;
 	
 	
@@ -85,7 +87,9 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 			}
 			));
 			__builder.AddComponentReferenceCapture(22, (__value) => {
+				var given = _layoutPopUp;
 				_layoutPopUp = (ModalLayout)__value;
+				(_layoutPopUp.HeaderClass, _layoutPopUp.BodyClass, _layoutPopUp.FooterClass) = (given.HeaderClass, given.BodyClass, given.FooterClass);
 			}
 			);
 			__builder.CloseComponent();
@@ -107,8 +111,7 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 	
 	[Parameter]
 	public string HeaderClass { 
-		// Forwards to the layout captured during render, so this needs _layoutPopUp to have been
-		// captured first.
+		// Forwards to _layoutPopUp, which hands a value set before render on to the captured layout.
 		get => _layoutPopUp.HeaderClass; set => _layoutPopUp.HeaderClass = value;
 	}
 	[Parameter]
@@ -183,7 +186,7 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 	}
 	
 	#region Result
-	private readonly CancellationTokenSource _resultCancelation = new();
+	private CancellationTokenSource _resultCancelation = new();
 	
 	public bool ResultAvailable { get; internal set; } = false;
 
@@ -192,8 +195,8 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 	/// <summary>
 	/// Sleeps in 15-minute steps until a button cancels _resultCancelation or the caller's token is
 	/// cancelled. That cancellation surfaces as TaskCanceledException, which sets ResultAvailable
-	/// and ends the loop; a delay that simply elapses starts another wait. The source is disposed
-	/// once the result has been read.
+	/// and ends the loop; a delay that simply elapses starts another wait. Once the result has been
+	/// read, the source is disposed and a new one takes its place for later clicks.
 	/// </summary>
 	public override async Task<T?> AwaitResult(CancellationToken? cancellationToken = null)
 	{
@@ -208,6 +211,7 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 				ResultAvailable = true;
 			}
 		_resultCancelation.Dispose();
+		_resultCancelation = new();
 		return Result;
 	}
 

@@ -105,6 +105,15 @@ public class ModalServiceExtentTests : BunitContext
 	}
 
 	[Fact]
+	public void LayoutClassesGivenBeforeFirstRenderAreUsed()
+	{
+		var modal = Render<HagModal<Person>>(parameters => parameters
+			.Add(m => m.Context, new HagModalContext { Description = "Voir" })
+			.Add(m => m.HeaderClass, "my-header"));
+		Assert.Equal("Voir", modal.Find("div.my-header").TextContent);
+	}
+
+	[Fact]
 	public async Task AwaitResultEndsWhenTokenIsCancelled()
 	{
 		var modal = await _modals.Show<HagModal<Person>>(new HagModalContext { Data = new Person() });
