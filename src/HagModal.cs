@@ -56,7 +56,7 @@ public class HagModal<T> : AbstractResultBaseModal<T, HagModalContext> where T :
 				// Context.Data must be a T or null. Any other type fails this cast while
 				// rendering.
 				__builder2.AddComponentParameter(5, "Default", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<T>((T)(Context.Data)));
-				__builder2.AddComponentParameter(6, "Config", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<IHagComponentConfig>((IHagComponentConfig)(Context.Config)));
+				__builder2.AddComponentParameter(6, "Config", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<IHagComponentConfig>(Context.Config));
 				__builder2.AddComponentParameter(7, "ReadOnly", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(Context.ReadOnly));
 				__builder2.AddComponentParameter(8, "Description", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Context.Description));
 				// _hagform is only set after the first render. The button handlers and
